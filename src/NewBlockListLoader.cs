@@ -49,9 +49,9 @@ public class NewBlockListLoader
         Init();
         // Throws when the current best tile has no row in the table.
         var target = sNewBlockTable[currentMaxValue];
-        // Range with ints excludes the top, so the seed runs 0 to TotalWeight-2; e.g. weights 9
-        // and 1 give totals 9 and 10, and the seed is 0 to 8.
-        int randomSeed = UnityEngine.Random.Range(0, target.TotalWeight-1);
+        // Range with ints excludes the top, so the seed runs 0 to TotalWeight-1; e.g. weights 9
+        // and 1 give totals 9 and 10, and the seed is 0 to 9.
+        int randomSeed = UnityEngine.Random.Range(0, target.TotalWeight);
         for (int i = 0; i < target.Weights.Count; i++) {
             if (randomSeed < target.Weights[i]) {
                 return target.Values[i];

@@ -6,7 +6,6 @@ using UnityEngine.Purchasing;
 
 using SyreVik.IAP ;
 using SyreVik.UUI;
-using SyreVik.Plugins;
 using SyreVik.Localization ;
 
 using Meow2048 ;

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using SyreVik.UUI;
 using SyreVik.Localization;
-using SyreVik.Plugins;
 using SyreVik.IAP;
 
 using Meow2048.Plugins;

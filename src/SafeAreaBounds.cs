@@ -16,5 +16,14 @@ public class SafeAreaBounds : MonoBehaviour
 
     private void ApplySafeArea()
     {
+        Rect area = Screen.safeArea;
+        var anchorMin = area.position;
+        var anchorMax = area.position + area.size;
+        anchorMin.x /= Screen.width;
+        anchorMin.y /= Screen.height;
+        anchorMax.x /= Screen.width;
+        anchorMax.y /= Screen.height;
+        target.anchorMin = anchorMin;
+        target.anchorMax = anchorMax;
     }
 }

@@ -2,8 +2,6 @@ using SyreVik.Analysis;
 using SyreVik.Framework;
 using SyreVik.Localization;
 using SyreVik.Notification;
-using SyreVik.Resource;
-using SyreVik.Sound;
 using SyreVik.Transition;
 using SyreVik.UI;
 using SyreVik.UUI;

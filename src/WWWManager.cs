@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using System.Net;
-using SyreVik.Command;
 using SyreVik.Network;
 using SimpleJson;
 using SyreVik.Framework;

@@ -61,7 +61,7 @@ namespace SyreVik.Framework
 			// For Android Back Key
 			if ( Input.GetKeyDown( KeyCode.Escape ) )
 			{
-				
+				SendMessage( GameEvent.ANDROID_BACK_BUTTON_PRESSED );
 			}
 		}
 
