@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Player;
+using SyreVik.Framework;
 using SyreVik.UUI;
 using UnityEngine;
 
@@ -54,6 +57,54 @@ namespace Tests
         public static T Panel<T>() where T : BaseUiPanel
         {
             return Session.OpenPanels().OfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Lays out the board of the game scene, top row first (0 for an empty slot), with blocks
+        /// made from the board's own template, as if play had led there.
+        /// </summary>
+        public static void SetBoard(params int[][] rows)
+        {
+            BoardManager board = GameManager.GetFramework<BoardManager>();
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+            List<Block> blocks = (List<Block>)typeof(BoardManager).GetField("mBlocks", flags).GetValue(board);
+            GameObject template = (GameObject)typeof(BoardManager).GetField("mBlockTemplate", flags).GetValue(board);
+            blocks.Clear();
+            foreach (Slot slot in GameObject.Find("Board").GetComponentsInChildren<Slot>())
+            {
+                slot.Clear();
+                int value = rows[BoardManager.HEIGHT - 1 - slot.Y][slot.X];
+                if (value == 0)
+                    continue;
+                GameObject go = Object.Instantiate(template);
+                go.SetActive(true);
+                go.transform.SetParent(slot.transform.parent);
+                Block block = go.GetComponent<Block>();
+                block.Value = value;
+                slot.Block = block;
+                blocks.Add(block);
+            }
+        }
+
+        /// <summary>
+        /// The board's values, top row first, as rows.
+        /// </summary>
+        public static int[][] Board()
+        {
+            int[,] values = Session.Board();
+            return Enumerable.Range(0, values.GetLength(0))
+                .Select(r => Enumerable.Range(0, values.GetLength(1)).Select(c => values[r, c]).ToArray()).ToArray();
+        }
+
+        /// <summary>
+        /// After a test removed the ads: PlatformPlugins, which lives as long as the process,
+        /// gets an interstitial again for the next test's fresh preferences.
+        /// </summary>
+        public static void RestoreAds()
+        {
+            FieldInfo field = typeof(Meow2048.Plugins.PlatformPlugins).GetField("_interstitialAd", BindingFlags.Static | BindingFlags.NonPublic);
+            if (field.GetValue(null) == null)
+                field.SetValue(null, new AdMobInterstitialAds());
         }
 
         public static bool Logged(string text)
