@@ -56,8 +56,8 @@ public class GameEntryPoint : BaseEntryPoint
     }
 
     /// <summary>
-    /// Back restarts from the result panel, closes the pause panel if open, and otherwise opens the
-    /// pause panel.
+    /// Back restarts from the result panel, resumes from the pause panel if open, and otherwise
+    /// opens the pause panel.
     /// </summary>
     private void OnBack(object data)
     {
@@ -65,6 +65,7 @@ public class GameEntryPoint : BaseEntryPoint
             CanvasControl.Instance.GetPanel<ResultPanel>("Prefabs/UI/Game/ResultPanel", false).OnRestartClicked ();
         } else if (CanvasControl.Instance.IsPanelShow<PausePanel>()) {
             CanvasControl.Instance.HidePanel<PausePanel>();
+            GameManager.GetFramework<BoardManager>().Resume();
         } else {
             CanvasControl.Instance.ShowPanel<PausePanel>("Prefabs/UI/Game/PausePanel");
         }

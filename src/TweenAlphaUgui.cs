@@ -48,6 +48,7 @@ public class TweenAlphaUgui : UITweener
     static public TweenAlphaUgui Begin(GameObject go, float duration, float alpha)
     {
         TweenAlphaUgui comp = UITweener.Begin<TweenAlphaUgui>(go, duration);
+        comp.UguiImage = go.GetComponent<Image>();
         comp.from = comp.alpha;
         comp.to = alpha;
 
@@ -57,8 +58,6 @@ public class TweenAlphaUgui : UITweener
             comp.Sample(1f, true);
             comp.enabled = false;
         }
-
-        comp.UguiImage = go.GetComponent<Image>();
 
         return comp;
     }
