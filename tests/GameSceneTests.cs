@@ -225,6 +225,18 @@ namespace Tests
         }
 
         [Fact]
+        public void AFullBoardWithAnEqualNeighbourPairIsNotDead()
+        {
+            Session session = Play.Game();
+            Play.SetBoard(OneMoveFromDead[0], OneMoveFromDead[1], OneMoveFromDead[2], new[] { 32, 128, 256, 512 });
+            session.Execute("swipe right");
+
+            Assert.Equal(16, Play.Board().SelectMany(r => r).Count(v => v != 0));
+            Assert.Null(Play.Panel<ContinuePanel>());
+            Assert.Null(Play.Panel<ResultPanel>());
+        }
+
+        [Fact]
         public void ContinueCancelOrAVideoClosedEarlyShowsTheResultAndFreeContinueSkipsTheVideo()
         {
             Session session = Play.Game();

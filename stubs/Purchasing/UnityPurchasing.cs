@@ -93,17 +93,11 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; internal set; }
         public ProductMetadata metadata { get; internal set; }
-        public bool availableToPurchase { get; internal set; }
     }
 
     public class ProductCollection
     {
         internal readonly List<Product> m_Products = new List<Product>();
-
-        public Product[] all
-        {
-            get { return m_Products.ToArray(); }
-        }
 
         public Product WithID(string id)
         {
@@ -145,8 +139,7 @@ namespace UnityEngine.Purchasing
                 store.products.m_Products.Add(new Product
                 {
                     definition = definition,
-                    metadata = new ProductMetadata { localizedPriceString = StandInStore.Price },
-                    availableToPurchase = true
+                    metadata = new ProductMetadata { localizedPriceString = StandInStore.Price }
                 });
             }
             listener.OnInitialized(store, store);

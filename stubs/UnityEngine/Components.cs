@@ -302,11 +302,6 @@ namespace UnityEngine
             get { return 1f; }
         }
 
-        public float length
-        {
-            get { return 0f; }
-        }
-
         public bool IsName(string name)
         {
             return name != null && name.GetHashCode() == m_NameHash;
@@ -351,7 +346,7 @@ namespace UnityEngine
     /// </summary>
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1f, 1f);
 
         public override bool OverlapPoint(Vector2 point)
         {

@@ -82,7 +82,7 @@ namespace UnityEngine
 
         public static string ActiveScene
         {
-            get { return SceneManager.GetActiveScene().name; }
+            get { return SceneManager.s_ActiveScene.name; }
         }
 
         public static void Step()

@@ -25,11 +25,9 @@ namespace UnityEngine
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             m_Task = Send(url, postData, headers);
         }
 
-        public string url { get; }
         public string error { get; private set; }
         public string text { get; private set; } = "";
 

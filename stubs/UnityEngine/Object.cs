@@ -228,11 +228,6 @@ namespace UnityEngine
                 Engine.Refresh(this);
         }
 
-        public bool CompareTag(string inTag)
-        {
-            return tag == inTag;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -529,11 +524,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
     {
     }
 

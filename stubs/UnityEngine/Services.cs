@@ -89,26 +89,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform
-    {
-        Android = 11
-    }
-
     public static class Application
     {
-        /// <summary>
-        /// The runs here stand for the Android build, as the code's default branches do.
-        /// </summary>
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.Android; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         /// <summary>
         /// The phone's browser or store is a device: the address is printed.
         /// </summary>
@@ -127,7 +109,6 @@ namespace UnityEngine
         private sealed class Store
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -163,11 +144,6 @@ namespace UnityEngine
             return Data.Ints.TryGetValue(key, out int value) ? value : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Data.Floats.TryGetValue(key, out float value) ? value : defaultValue;
-        }
-
         public static string GetString(string key)
         {
             return GetString(key, "");
@@ -185,13 +161,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.Floats[key] = value;
-            Save();
-        }
-
         public static void SetString(string key, string value)
         {
             Remove(key);
@@ -201,19 +170,12 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Save();
+            return Data.Ints.ContainsKey(key) || Data.Strings.ContainsKey(key);
         }
 
         private static void Remove(string key)
         {
             Data.Ints.Remove(key);
-            Data.Floats.Remove(key);
             Data.Strings.Remove(key);
         }
 
@@ -347,7 +309,7 @@ namespace UnityEngine
                 foreach (BoxCollider2D box in go.GetComponents<BoxCollider2D>())
                 {
                     if (box.enabled && box.OverlapPoint(origin))
-                        return new RaycastHit2D { collider = box, point = origin };
+                        return new RaycastHit2D { collider = box };
                 }
             }
             return new RaycastHit2D();
@@ -357,12 +319,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-
-        public Transform transform
-        {
-            get { return collider != null ? collider.transform : null; }
-        }
 
         public static implicit operator bool(RaycastHit2D hit)
         {
@@ -407,11 +363,6 @@ namespace UnityEngine.SceneManagement
         {
             sceneLoaded = null;
             s_ActiveScene = default(Scene);
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return s_ActiveScene;
         }
 
         /// <summary>

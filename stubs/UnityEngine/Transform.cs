@@ -66,26 +66,9 @@ namespace UnityEngine
             set { localEulerAngles = m_Parent == null ? value : value - m_Parent.eulerAngles; }
         }
 
-        public Quaternion rotation
-        {
-            get { return Quaternion.Euler(eulerAngles); }
-            set { eulerAngles = value.eulerAngles; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return Quaternion.Euler(m_LocalEulerAngles); }
-            set { localEulerAngles = value.eulerAngles; }
-        }
-
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             localEulerAngles = m_LocalEulerAngles + new Vector3(xAngle, yAngle, zAngle);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers.x, eulers.y, eulers.z);
         }
 
         public Transform parent
@@ -97,11 +80,6 @@ namespace UnityEngine
         public Transform root
         {
             get { return m_Parent == null ? this : m_Parent.root; }
-        }
-
-        public int childCount
-        {
-            get { return m_Children.Count; }
         }
 
         public Transform GetChild(int index)
@@ -163,30 +141,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetAsFirstSibling()
-        {
-            if (m_Parent != null)
-            {
-                m_Parent.m_Children.Remove(this);
-                m_Parent.m_Children.Insert(0, this);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == other)
-                    return true;
-            }
-            return false;
-        }
-
         public IEnumerator GetEnumerator()
         {
             return m_Children.ToArray().GetEnumerator();
@@ -218,11 +172,6 @@ namespace UnityEngine
         {
             get { return m_AnchorMax; }
             set { m_AnchorMax = value; }
-        }
-
-        public Rect rect
-        {
-            get { return new Rect(-m_SizeDelta.x / 2f, -m_SizeDelta.y / 2f, m_SizeDelta.x, m_SizeDelta.y); }
         }
     }
 }

@@ -193,7 +193,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private Material m_Material;
-        public bool raycastTarget = true;
 
         public Color color
         {
@@ -370,17 +369,12 @@ namespace UnityEngine.UI
     {
         public RectTransform content;
 
-        /// <summary>Whether a drag is under way.</summary>
-        public bool dragging { get; private set; }
-
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
-            dragging = true;
         }
 
         public virtual void OnEndDrag(PointerEventData eventData)
         {
-            dragging = false;
         }
     }
 }
