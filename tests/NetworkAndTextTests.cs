@@ -95,7 +95,7 @@ namespace Tests
             Assert.Equal(Vector3.zero, board.transform.localPosition);
             Until(() => m_Ads.Shows.Length == 1);
             var show = m_Ads.Shows[0];
-            Assert.Equal(new[] { "meow2048", "com.example.cats", "1" }, new[] { "App", "Bundle", "Order" }.Select(k => (string)show[k]));
+            Assert.Equal(new[] { CrossPromotionSettings.AppName, "com.example.cats", "1" }, new[] { "App", "Bundle", "Order" }.Select(k => (string)show[k]));
 
             Tap(AdStripCentre());
             EngineHost.Run(1.1f);
@@ -124,7 +124,7 @@ namespace Tests
             UIAdBoard.Hide();
             EngineHost.Run(2.1f);
             Until(() => m_Ads.Asks.Length == 3 && cats.activeSelf);
-            Assert.Equal(new[] { "meow2048", "meow2048", "meow2048" }, m_Ads.Asks);
+            Assert.Equal(new[] { CrossPromotionSettings.AppName, CrossPromotionSettings.AppName, CrossPromotionSettings.AppName }, m_Ads.Asks);
             Assert.DoesNotContain(EngineHost.Roots, root => root.name.StartsWith("AdItem_"));
             Assert.False(dogs.activeSelf);
         }

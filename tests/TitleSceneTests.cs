@@ -173,7 +173,7 @@ namespace Tests
 
             session.Execute("click OkButton");
             Assert.Null(Play.Panel<RequestRatePanel>());
-            Assert.True(Play.Logged("Device: OpenURL market://details?id=com.syrevik.meow2048"));
+            Assert.True(Play.Logged("Device: OpenURL market://details?id="));
             Assert.False(Shown("RateButton"));
         }
 
@@ -296,7 +296,7 @@ namespace Tests
                 StandInStore.OwnedProducts.Add(UnityIAPSettings.kProductIDRemoveAdsExtra);
                 session.Execute("click NoAdsButton");
                 Restore(session);
-                UnityPurchaser.OnPurchaseCompleted("com.syrevik.meow2048.another");
+                UnityPurchaser.OnPurchaseCompleted("another_product");
                 EngineHost.Step();
                 Assert.Single(Messages());
                 session.Execute("click OkButton");

@@ -7,7 +7,7 @@ namespace SyreVik.CrossPromotion
         /// </summary>
         public static float RequestNextInterval = 30f;
 
-        public static string AppName = "meow2048";
+        public static string AppName = "cattiles";
 
         /// <summary>
         /// The cross-promotion service, ending with a slash.

@@ -5,6 +5,6 @@ namespace SyreVik.IAP
     /// </summary>
     public static class UnityIAPSettings
     {
-        public const string kProductIDRemoveAdsExtra = "com.syrevik.meow2048.removeadsextra";
+        public const string kProductIDRemoveAdsExtra = "remove_ads_extra";
     }
 }
