@@ -146,12 +146,18 @@ namespace Tests
             Func<bool[]> checks = () => tutorial.PageDots.Select(d => d.CheckImage.gameObject.activeSelf).ToArray();
             Assert.Equal(new[] { true, false, false }, checks());
 
-            tutorial.OnScrollPageChanged(2);
+            session.Execute("swipe left");
+            Assert.Equal(new[] { false, true, false }, checks());
+            session.Execute("swipe left");
             Assert.Equal(new[] { false, false, true }, checks());
+            session.Execute("swipe left");
+            Assert.Equal(new[] { false, false, true }, checks());
+            session.Execute("swipe right");
+            Assert.Equal(new[] { false, true, false }, checks());
             session.Execute("click CloseButton");
             Assert.Null(Play.Panel<TutorialPanel>());
             session.Execute("click HelpButton");
-            Assert.Equal(new[] { false, false, true }, checks());
+            Assert.Equal(new[] { false, true, false }, checks());
         }
 
         [Fact]
