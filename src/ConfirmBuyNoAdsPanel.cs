@@ -19,8 +19,9 @@ public class ConfirmBuyNoAdsPanel : BaseUiPanel
     public override void OnShow()
     {
         bool disableRestore = false;
-        // Restore is always hidden here.
-        RestoreButton.gameObject.SetActive(disableRestore);
+        // Restore shows unless it is disabled; a completed restore closes this panel.
+        RestoreButton.gameObject.SetActive(!disableRestore);
+        RestoreButton.OnCompletedCallback = OnRestoreCompleted;
 
         if (PriceLabel != null)
         {

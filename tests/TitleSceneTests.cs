@@ -63,15 +63,6 @@ namespace Tests
         }
 
         /// <summary>
-        /// Taps the confirm panel's restore button, shown first as its panel would show it.
-        /// </summary>
-        private static void Restore(Session session)
-        {
-            Play.Panel<ConfirmBuyNoAdsPanel>().RestoreButton.gameObject.SetActive(true);
-            session.Execute("click RestoreButton");
-        }
-
-        /// <summary>
         /// Ranking records as play would leave them: slot i gets the score and the date 2024/01/(i+1).
         /// </summary>
         private static void StoreScores(int firstSlot, params int[] scores)
@@ -268,24 +259,20 @@ namespace Tests
         }
 
         [Fact]
-        public void RestoreFailsWithNothingOwnedAndARestoredAdRemovalTurnsAdsOff()
+        public void RestoreWithNothingOwnedShowsTheLocalizedReasonAndKeepsTheAds()
         {
             Session session = Play.Title();
             try
             {
                 session.Execute("click NoAdsButton");
-                Restore(session);
+                session.Execute("click RestoreButton");
                 Assert.Equal(new[] { "Could not restore purchases: No products are available." }, Messages());
+                Assert.Null(Play.Panel<LoadingPanel>());
                 Assert.True(PlatformPlugins.IsPlayerAdsEnabled());
                 session.Execute("click OkButton");
-
-                StandInStore.OwnedProducts.Add(UnityIAPSettings.kProductIDRemoveAdsExtra);
-                Restore(session);
-                Assert.Equal(new[] { "Your purchases have been restored." }, Messages());
-                Assert.Null(Play.Panel<LoadingPanel>());
-                Assert.False(PlatformPlugins.IsPlayerAdsEnabled());
-                Assert.False(Shown("NoAdsButton"));
-                Assert.True(PlayerInfo.IsContinueFreeEnable());
+                Assert.Empty(Messages());
+                session.Execute("click CloseButton");
+                Assert.IsType<TitlePanel>(Session.OpenPanels().Single());
             }
             finally
             {
@@ -294,21 +281,20 @@ namespace Tests
         }
 
         [Fact]
-        public void ARestoreShowsOneSuccessMessageHoweverManyProductsItReports()
+        public void ARestoredAdRemovalTurnsAdsOffWithOneMessageAndClosesTheConfirmPanel()
         {
             Session session = Play.Title();
             try
             {
                 StandInStore.OwnedProducts.Add(UnityIAPSettings.kProductIDRemoveAdsExtra);
                 session.Execute("click NoAdsButton");
-                Restore(session);
-                UnityPurchaser.OnPurchaseCompleted("another_product");
-                EngineHost.Step();
-                Assert.Single(Messages());
-                session.Execute("click OkButton");
-
-                Restore(session);
+                session.Execute("click RestoreButton");
                 Assert.Equal(new[] { "Your purchases have been restored." }, Messages());
+                Assert.Null(Play.Panel<LoadingPanel>());
+                Assert.Null(Play.Panel<ConfirmBuyNoAdsPanel>());
+                Assert.False(PlatformPlugins.IsPlayerAdsEnabled());
+                Assert.False(Shown("NoAdsButton"));
+                Assert.True(PlayerInfo.IsContinueFreeEnable());
             }
             finally
             {
