@@ -64,8 +64,7 @@ public class GameEntryPoint : BaseEntryPoint
         if (CanvasControl.Instance.IsPanelShow<ResultPanel>()) {
             CanvasControl.Instance.GetPanel<ResultPanel>("Prefabs/UI/Game/ResultPanel", false).OnRestartClicked ();
         } else if (CanvasControl.Instance.IsPanelShow<PausePanel>()) {
-            CanvasControl.Instance.HidePanel<PausePanel>();
-            GameManager.GetFramework<BoardManager>().Resume();
+            CanvasControl.Instance.GetPanel<PausePanel>("Prefabs/UI/Game/PausePanel", false).OnResumeClicked ();
         } else {
             CanvasControl.Instance.ShowPanel<PausePanel>("Prefabs/UI/Game/PausePanel");
         }

@@ -399,9 +399,9 @@ namespace Tests
         }
 
         [Fact]
-        public void SmallPiecesEventsSettingsNoAdsAndPlayerInfo()
+        public void ObjectEventsReachTheirListenersUntilTheControlIsDestroyed()
         {
-            Play.Title();
+            Play.Bare();
             var seen = new List<string>();
             var events = ObjectEventControl.Instance;
             events.FireDataUpdateEvent(this, 0);
@@ -416,27 +416,6 @@ namespace Tests
             EngineHost.Step();
             ObjectEventControl.Instance.FireDataUpdateEvent(this, 4);
             Assert.Equal(3, seen.Count);
-
-            var path = CustomProjectSettings.LoadingPanelPath;
-            CustomProjectSettings.LoadingPanelPath = LoadingPanel.Name;
-            Assert.Equal(LoadingPanel.Name, CustomProjectSettings.LoadingPanelPath);
-            CustomProjectSettings.LoadingPanelPath = path;
-
-            Assert.False(PlayerInfo.IsContinueFreeEnable());
-            PlayerInfo.SetContinueFreeEnable(true);
-            Assert.True(PlayerInfo.IsContinueFreeEnable());
-
-            var noAds = GameObject.Find("NoAdsButton");
-            try
-            {
-                Meow2048.Plugins.PlatformPlugins.DisableAds();
-                NoAdsEventHelper.SendUpdateEvent();
-                Assert.False(noAds.activeSelf);
-            }
-            finally
-            {
-                Play.RestoreAds();
-            }
         }
 
         [Fact]

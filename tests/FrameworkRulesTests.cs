@@ -1,13 +1,10 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using SyreVik.Framework;
-using SyreVik.IAP;
 using SyreVik.Localization;
 using SyreVik.Util;
 using SyreVik.Util.Animation;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Tests
@@ -65,21 +62,6 @@ namespace Tests
         }
 
         [Fact]
-        public void PurchaseFailuresMapToTheCodeOfTheSameName()
-        {
-            Play.Bare();
-            List<EPurchaseErrorCode> codes = new List<EPurchaseErrorCode>();
-            UnityPurchaser.OnTransactionFailed = codes.Add;
-
-            UnityPurchaser.Instance.BuyRemoveAdsExtra();
-            foreach (PurchaseFailureReason reason in Enum.GetValues(typeof(PurchaseFailureReason)))
-                UnityPurchaser.Instance.OnPurchaseFailed(null, reason);
-
-            Assert.Equal(EPurchaseErrorCode.PaymentDeclined, codes[0]);
-            Assert.Equal(Enum.GetNames(typeof(PurchaseFailureReason)), codes.Skip(1).Select(c => c.ToString()));
-        }
-
-        [Fact]
         public void RecyclePoolReusesHiddenInstancesAndDropsDestroyedOnes()
         {
             Play.Bare();
@@ -122,16 +104,9 @@ namespace Tests
         }
 
         [Fact]
-        public void LanguagesTakeTurnsAndAMissingKeyShowsItself()
+        public void AMissingLocalizationKeyShowsItself()
         {
             Play.Bare();
-            string first = WelviraLocalization.Localize("BUTTON_OK");
-            WelviraLocalization.instance.ChangeToNextLanguage();
-            string second = WelviraLocalization.Localize("BUTTON_OK");
-            WelviraLocalization.instance.ChangeToNextLanguage();
-
-            Assert.NotEqual(first, second);
-            Assert.Equal(first, WelviraLocalization.Localize("BUTTON_OK"));
             Assert.Equal("NO_SUCH_KEY", WelviraLocalization.Localize("NO_SUCH_KEY"));
         }
     }

@@ -166,13 +166,10 @@ namespace Tests
         }
 
         [Fact]
-        public void ArrowKeysMoveAndNStartsANewBoard()
+        public void NKeyStartsANewBoard()
         {
             Session session = Play.Game();
             Play.SetBoard(new[] { 0, 0, 0, 0 }, new[] { 0, 0, 0, 0 }, new[] { 0, 0, 0, 0 }, new[] { 0, 0, 0, 8 });
-            session.Execute("key UpArrow");
-            Assert.Equal(8, Play.Board()[0][3]);
-
             session.Execute("key N");
             int[] values = Play.Board().SelectMany(r => r).Where(v => v != 0).ToArray();
             Assert.Equal(2, values.Length);

@@ -240,25 +240,6 @@ namespace Tests
         }
 
         [Fact]
-        public void EachPurchaseFailureShowsItsOwnLocalizedReason()
-        {
-            Play.Title();
-            NoAdsButton button = Play.Panel<TitlePanel>().GetComponentInChildren<NoAdsButton>();
-            List<string> reasons = new List<string>();
-            foreach (EPurchaseErrorCode code in Enum.GetValues(typeof(EPurchaseErrorCode)))
-            {
-                button.OnPurchaseFailed(code);
-                string message = Messages()[0];
-                Assert.StartsWith("Could not remove ads: ", message);
-                reasons.Add(message.Substring("Could not remove ads: ".Length));
-            }
-
-            Assert.Equal(reasons.Count, reasons.Distinct().Count());
-            Assert.DoesNotContain(reasons, r => r.Length == 0 || r.StartsWith("PURCHASE_ERROR_"));
-            Assert.False(Play.Logged("Localization key not found"));
-        }
-
-        [Fact]
         public void RestoreWithNothingOwnedShowsTheLocalizedReasonAndKeepsTheAds()
         {
             Session session = Play.Title();

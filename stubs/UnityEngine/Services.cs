@@ -102,7 +102,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Saved preferences, kept in the file EngineHost.PlayerPrefsPath names (in memory only when
-    /// it names none); every change is written through.
+    /// it names none; an empty file holds none yet); every change is written through.
     /// </summary>
     public static class PlayerPrefs
     {
@@ -121,7 +121,7 @@ namespace UnityEngine
                 if (s_Store == null)
                 {
                     string path = EngineHost.PlayerPrefsPath;
-                    s_Store = path != null && File.Exists(path)
+                    s_Store = path != null && File.Exists(path) && new FileInfo(path).Length > 0
                         ? JsonSerializer.Deserialize<Store>(File.ReadAllText(path))
                         : new Store();
                 }
