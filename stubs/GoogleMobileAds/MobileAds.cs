@@ -1,6 +1,5 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api): an ad service, not rebuilt. A
-// request loads at once; Show prints the ad and raises its opening, reward and closing events at
-// once.
+// request loads at once; Show prints the ad and raises its reward and closing events at once.
 using System;
 using UnityEngine;
 
@@ -51,8 +50,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class BannerView
@@ -88,11 +85,6 @@ namespace GoogleMobileAds.Api
         private readonly string m_AdUnitId;
         private bool m_Loaded;
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdClosed;
-
         public InterstitialAd(string adUnitId)
         {
             m_AdUnitId = adUnitId;
@@ -101,7 +93,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             m_Loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded()
@@ -115,8 +106,6 @@ namespace GoogleMobileAds.Api
                 return;
             m_Loaded = false;
             EngineHost.Print("Interstitial shown (" + m_AdUnitId + ")");
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
         public void Destroy()
@@ -138,7 +127,6 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
@@ -161,9 +149,8 @@ namespace GoogleMobileAds.Api
             bool rewarded = !CloseBeforeReward;
             CloseBeforeReward = false;
             EngineHost.Print("Rewarded video shown" + (rewarded ? "" : ", closed before its reward"));
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
             if (rewarded)
-                OnAdRewarded?.Invoke(this, new Reward { Type = "continue", Amount = 1 });
+                OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

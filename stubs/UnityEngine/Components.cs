@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public int cullingMask = -1;
@@ -53,9 +52,7 @@ namespace UnityEngine
             float pixelWidth = Screen.width * rect.width, pixelHeight = Screen.height * rect.height;
             float nx = (position.x - rect.x * Screen.width) / pixelWidth - 0.5f;
             float ny = (position.y - rect.y * Screen.height) / pixelHeight - 0.5f;
-            float halfHeight = orthographic
-                ? orthographicSize
-                : position.z * (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            float halfHeight = orthographicSize;
             float halfWidth = halfHeight * pixelWidth / pixelHeight;
             Vector3 camera = transform.position;
             return new Vector3(camera.x + nx * 2f * halfWidth, camera.y + ny * 2f * halfHeight, camera.z + position.z);
@@ -149,7 +146,6 @@ namespace UnityEngine
     /// </summary>
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         private Material m_Instance;
 
@@ -197,7 +193,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
 
         public override Bounds bounds
         {
@@ -320,11 +315,6 @@ namespace UnityEngine
             m_State = stateName;
         }
 
-        public void Play(string stateName, int layer)
-        {
-            m_State = stateName;
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { m_NameHash = m_State.GetHashCode() };
@@ -333,8 +323,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
         public virtual bool OverlapPoint(Vector2 point)
         {
             return false;
@@ -351,7 +339,7 @@ namespace UnityEngine
         public override bool OverlapPoint(Vector2 point)
         {
             Vector3 scale = transform.lossyScale;
-            Vector3 center = transform.position + new Vector3(offset.x * scale.x, offset.y * scale.y, 0f);
+            Vector3 center = transform.position;
             float halfWidth = size.x * Mathf.Abs(scale.x) / 2f, halfHeight = size.y * Mathf.Abs(scale.y) / 2f;
             return Mathf.Abs(point.x - center.x) <= halfWidth && Mathf.Abs(point.y - center.y) <= halfHeight;
         }

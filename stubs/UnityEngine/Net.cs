@@ -34,11 +34,6 @@ namespace UnityEngine
         /// <summary>Header names in upper case, as Unity's WWW gives them, with the STATUS line.</summary>
         public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 
-        public bool isDone
-        {
-            get { return m_Done; }
-        }
-
         public override bool keepWaiting
         {
             get { return !m_Done; }

@@ -42,19 +42,9 @@ namespace UnityEngine
             get { return EngineHost.FrameTime; }
         }
 
-        public static float fixedDeltaTime
-        {
-            get { return EngineHost.FrameTime; }
-        }
-
         public static float time
         {
             get { return (float)Engine.s_Time; }
-        }
-
-        public static int frameCount
-        {
-            get { return Engine.s_Frame; }
         }
     }
 

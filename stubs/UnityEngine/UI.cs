@@ -10,9 +10,7 @@ using UnityEngine.Events;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     /// <summary>
     /// A listener saved with the object (from a prefab): a method of a component by name. A method
@@ -91,17 +89,12 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void Invoke(T0 arg0) { InvokeAll(arg0); }
     }
 
     [Serializable]
     public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveCall(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokeAll(arg0, arg1, arg2); }
     }
 }
 
@@ -162,8 +155,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }
-
-        public Vector2 position { get; set; }
     }
 }
 
@@ -245,19 +236,12 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// A UI element that takes input while it is active, enabled and interactable.
+    /// A UI element that takes input while it is active and enabled.
     /// </summary>
     public class Selectable : UIBehaviour, IPointerEnterHandler, IPointerExitHandler
     {
-        public bool interactable = true;
-
         /// <summary>Whether the pointer is over it, as its highlight shows.</summary>
         public bool isPointerInside { get; private set; }
-
-        public virtual bool IsInteractable()
-        {
-            return interactable;
-        }
 
         public virtual void OnPointerEnter(PointerEventData eventData)
         {
@@ -270,7 +254,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -287,13 +271,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable())
-                m_OnClick.Invoke();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
+            if (IsActive())
                 m_OnClick.Invoke();
         }
     }
@@ -325,7 +303,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable())
+            if (IsActive())
                 isOn = !isOn;
         }
     }
@@ -367,8 +345,6 @@ namespace UnityEngine.UI
     /// </summary>
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IEndDragHandler
     {
-        public RectTransform content;
-
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
         }
