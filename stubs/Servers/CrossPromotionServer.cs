@@ -2,14 +2,13 @@
 // ServerUrl): a plain server on loopback for runs and tests, not the real service. "GET next?app="
 // answers the next ad of the list it was given, in turn, as {"BundleName": ..., "Order": n} with n
 // its place in the list from 1; "POST show" records the JSON body of a reported show.
-using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Text.Json.Nodes;
 
 namespace Servers
 {
-    public sealed class CrossPromotionServer : IDisposable
+    public sealed class CrossPromotionServer
     {
         private readonly string[] m_Bundles;
         private readonly List<string> m_Asks = new List<string>();
@@ -47,11 +46,6 @@ namespace Servers
         public void Stop()
         {
             Loopback.Close(m_Listener);
-        }
-
-        public void Dispose()
-        {
-            Stop();
         }
 
         private void Answer(HttpListenerContext context)

@@ -10,7 +10,7 @@ using System.Threading;
 
 namespace Servers
 {
-    public sealed class GameServer : IDisposable
+    public sealed class GameServer
     {
         private HttpListener m_Listener;
         private int m_Sessions;
@@ -35,11 +35,6 @@ namespace Servers
         public void Stop()
         {
             Loopback.Close(m_Listener);
-        }
-
-        public void Dispose()
-        {
-            Stop();
         }
 
         private void Answer(HttpListenerContext context)
