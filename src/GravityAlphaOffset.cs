@@ -19,7 +19,7 @@ public class GravityAlphaOffset : MonoBehaviour
     {
         // Scaled sideways tilt is clamped to [-1, 1]; e.g. x 0.3 with Rate 5 gives 1.
         var angle = Mathf.Clamp(GravityController.Instance.Value.x * Rate, -1, 1);
-        var a = Offset.Evaluate(angle%1);
+        var a = Offset.Evaluate(angle);
         // Color is a struct, so edit a copy and assign it back.
         var color = _image.color;
         color.a = a;

@@ -15,8 +15,8 @@ public class NoAdsEventHelper
     public static void SendUpdateEvent()
     {
 
-        // Does nothing if no button has registered.
-        if (_listener != null)
+        // Does nothing if no button has registered, or the registered button was destroyed.
+        if ((_listener as Object) != null)
         {
             _listener.OnUpdateButtonEnable();
         }

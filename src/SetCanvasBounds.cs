@@ -17,10 +17,10 @@ public class SetCanvasBounds : MonoBehaviour
 
     Rect GetSafeArea()
     {
-        float x = 0;
-        float y = 0;
-        float w = Screen.width;
-        float h = Screen.height;
+        float x = Screen.safeArea.x;
+        float y = Screen.safeArea.y;
+        float w = Screen.safeArea.width;
+        float h = Screen.safeArea.height;
 
         Rect r = new Rect(x, y, w, h);
         return r;

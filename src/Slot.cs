@@ -73,17 +73,20 @@ public class Slot : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades the block over one second, then destroys it; the slot keeps its Block reference during
-    /// the fade.
+    /// Fades the block over one second, then destroys that block unless it is gone already; the
+    /// slot keeps its Block reference during the fade.
     /// </summary>
     public void KillBlock()
     {
+        Block block = Block;
         DestroyParticle.Play();
-        TweenAlphaUgui tween = TweenAlphaUgui.Begin (Block.gameObject, 1.0f, 0f);
+        TweenAlphaUgui tween = TweenAlphaUgui.Begin (block.gameObject, 1.0f, 0f);
         tween.from = 1.0f;
-        tween.UguiImage = Block.BlockImage;
+        tween.UguiImage = block.BlockImage;
         AlarmTimer.GetTimer (this.gameObject).StartTimer (1.0f, delegate {
-            GameObject.Destroy(Block.gameObject);
+            if (block != null) {
+                GameObject.Destroy(block.gameObject);
+            }
         });
     }
 }

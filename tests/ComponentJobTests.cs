@@ -105,6 +105,10 @@ namespace Tests
             counter.AddValue(10, null);
             EngineHost.Run(0.2f);
             Assert.Equal("410", counter.NumberText.text);
+            counter.MinStepValue = 0f;
+            counter.AddValue(2, () => counted++);
+            EngineHost.Run(2.1f);
+            Assert.Equal(("412", 2), (counter.NumberText.text, counted));
         }
 
         [Fact]
@@ -230,23 +234,25 @@ namespace Tests
         {
             Play.Bare();
             CanvasScaler[] scalers = { Play.Make<CanvasScaler>(), Play.Make<CanvasScaler>() };
+            SetCanvasBounds bounds;
             try
             {
                 EngineHost.SetScreen(1125, 2436, new Rect(0f, 0f, 1125f, 1827f));
                 Play.Make<CanvasScalerHelper>().scaler = scalers[0];
+                var canvas = new GameObject("Canvas");
+                canvas.AddComponent<Canvas>();
+                canvas.AddComponent<CanvasControl>();
+                bounds = Play.Make<SetCanvasBounds>();
+                bounds.panel = (RectTransform)new GameObject("Panel").transform;
                 EngineHost.Step();
                 Near(((RectTransform)Play.Make<SafeAreaBounds>().transform).anchorMax, 1f, 0.75f);
+                Near(bounds.panel.anchorMax, 1f, 0.75f);
             }
             finally
             {
                 EngineHost.SetScreen(1080, 1920);
             }
             Play.Make<CanvasScalerHelper>().scaler = scalers[1];
-            var canvas = new GameObject("Canvas");
-            canvas.AddComponent<Canvas>();
-            canvas.AddComponent<CanvasControl>();
-            var bounds = Play.Make<SetCanvasBounds>();
-            bounds.panel = (RectTransform)new GameObject("Panel").transform;
             EngineHost.Step();
             Assert.Equal(new[] { 0.5f, 1f }, scalers.Select(c => c.matchWidthOrHeight));
             Near(bounds.panel.anchorMax, 1f, 1f);
@@ -365,6 +371,7 @@ namespace Tests
             gravity.Active = true;
             EngineHost.Run(0.1f);
             Near(tilted.transform.localPosition, 15f, 25f);
+            Assert.Equal(1.0, image.color.a, 3);
         }
 
         [Fact]

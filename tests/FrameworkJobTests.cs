@@ -79,6 +79,14 @@ namespace Tests
             EngineHost.Step();
             Assert.Equal(2, got.Count);
             Assert.True(Play.Logged("Send event failed E: event receiver may have already been destroyed."));
+            Probe opener = Play.Make<Probe>(), joiner = Play.Make<Probe>();
+            m.RegisterEvent("G", opener, _ => m.RegisterEvent("G", joiner, got.Add));
+            m.RegisterEvent("G", receiver, got.Add);
+            m.SendMessageImmediately("G", 4);
+            m.UnRegisterEvent("G", joiner);
+            m.SendMessage("G", 5);
+            EngineHost.Step();
+            Assert.Equal(new object[] { 1, 2, 4, 5 }, got);
             var second = new GameObject("Second");
             second.AddComponent<GameManager>();
             EngineHost.Step();
@@ -111,7 +119,13 @@ namespace Tests
             EngineHost.Step();
             Assert.Equal(Scenes.Game, EngineHost.ActiveScene);
 
+            var next = Play.Make<ProbeEntry>();
             Object.Destroy(Object.FindObjectOfType<GameEntryPoint>());
+            EngineHost.Step();
+            var data = new ShowTransitionData();
+            EntryPointHelper.SendEvent(EntryEvent.UI_SHOW_TRANSITION, data);
+            Assert.Same(data, next.Shown);
+            Object.Destroy(next);
             EngineHost.Step();
             EntryPointHelper.SendEvent(EntryEvent.UI_GO_NEXT_SCENE, Scenes.Title);
             EngineHost.Step();
@@ -147,6 +161,9 @@ namespace Tests
             Assert.Equal(1, PlayerPrefs.GetInt("SETTING_KEY_MUSIC_MUTE"));
             Audio.PlayAudio(6, UISound.SoundButton);
             Assert.Equal(4, Audio.SoundAudioSources.Count);
+            Object.Destroy(GameManager.Instance.gameObject);
+            EngineHost.Step();
+            Assert.True(Audio.MusicAudioSource.mute);
             PlayerPrefs.SetInt("SETTING_KEY_SOUND_MUTE", 0);
             Assert.False(Audio.IsSoundMute);
             Audio.IsMusicMute = false;
@@ -209,6 +226,8 @@ namespace Tests
             GameManager.Instance.RegisterEvent(MessageBox.EventMessageBoxShow, Play.Make<Probe>(), _ => shown++);
             string said = null;
             var box = MessageBox.ShowMessage("Title", "Hello", () => said = "ok");
+            var closed = 0;
+            box.SetOnCloseCallback(() => closed++);
             Assert.Same(box, Session.OpenPanels()[0]);
             EngineHost.Run(0.4f);
             Assert.Equal(1, shown);
@@ -221,6 +240,7 @@ namespace Tests
             Assert.Equal("No", Label(box.CancelButton));
             session.Click("ConfirmButton");
             Assert.True(answer);
+            Assert.Equal(1, closed);
             WelviraLocalization.instance.ChangeToNextLanguage();
             try
             {

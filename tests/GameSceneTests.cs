@@ -255,6 +255,13 @@ namespace Tests
             session.Execute("click ContinueFreeButton");
             session.Execute("wait 1");
             Assert.Equal(13, Play.Board().SelectMany(r => r).Count(v => v != 0));
+
+            session.Execute("key N");
+            FillToDeadBoard(session);
+            session.Click("ContinueFreeButton");
+            session.Execute("key N");
+            Assert.Equal(2, Play.Board().SelectMany(r => r).Count(v => v != 0));
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]

@@ -111,7 +111,9 @@ namespace Tests
             GameObject cats = NextAd(board, "com.example.cats");
             EngineHost.Run(1.1f);
             UIAdBoard.Hide();
-            EngineHost.Run(1.9f);
+            EngineHost.Run(0.5f);
+            UIAdBoard.Hide();
+            EngineHost.Run(1.4f);
             Thread.Sleep(100);
             Assert.Single(m_Ads.Asks);
 

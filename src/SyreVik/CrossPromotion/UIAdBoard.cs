@@ -123,12 +123,13 @@ namespace SyreVik.CrossPromotion
         }
 
         /// <summary>
-        /// Does nothing when no item is showing, so repeated hides neither restart the slide nor
-        /// queue extra requests.
+        /// Does nothing when no item is showing or the board is already sliding out, so repeated
+        /// hides neither restart the slide nor queue extra requests.
         /// </summary>
         private void HideBoard()
         {
-            if ( _currentAdItem == null )
+            TweenPosition slide = GetComponent<TweenPosition>();
+            if ( _currentAdItem == null || ( slide != null && slide.enabled && slide.callWhenFinished == "OnSlideOutToTopEnd" ) )
                 return;
             Vector3 showPos = _originPos;
             Vector3 toPos = showPos;

@@ -64,8 +64,9 @@ namespace SyreVik.Framework
 		    if ( sAudioSettingsHelper == null )
 		    { 
 			    sAudioSettingsHelper = new Audio.AudioSettingsHelper();
-			    UpdateAudioSetting();
 		    }
+		    // Every new player applies the shared mute flags to its own music source.
+		    UpdateAudioSetting();
 
 		    // The player is placed at the main camera's position, so a camera tagged MainCamera
 		    // must exist when Awake runs.
@@ -77,6 +78,11 @@ namespace SyreVik.Framework
 			    _audioListener = listenerObj.AddComponent<AudioListener>();
 			    _audioListener.transform.parent = transform;
 		    }
+		}
+
+		void OnDestroy()
+		{
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
 		}
 
 		/// <summary>

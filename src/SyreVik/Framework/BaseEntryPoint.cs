@@ -27,9 +27,10 @@ namespace SyreVik.Framework
 
 		void OnDestroy()
 		{
-			// Clearing the entry on destroy means events sent between scenes are dropped. If a new
-			// scene's Awake runs before the old OnDestroy, this also clears the new entry.
-			EntryPointHelper.SetCurrentEntry( null );
+			// Clearing the entry on destroy means events sent between scenes are dropped. A new
+			// scene's entry that woke before this OnDestroy stays.
+			if ( EntryPointHelper.CurrentEntry == this )
+				EntryPointHelper.SetCurrentEntry( null );
 			OnAfterDestroy();
 		}
 

@@ -6,6 +6,11 @@ namespace SyreVik.Framework
 	public class EntryPointHelper : UnityEngine.Object
 	{
 		private static BaseEntryPoint sCurrentEntryPoint;
+
+		public static BaseEntryPoint CurrentEntry
+		{
+			get { return sCurrentEntryPoint; }
+		}
 		
 		public static void SetCurrentEntry( BaseEntryPoint entry )
 		{

@@ -168,7 +168,8 @@ namespace SyreVik.Framework
 			Dictionary<MonoBehaviour,EventCallback> callbacks = null;
 			if ( mEventCallbacks.TryGetValue( gameEvent , out callbacks ) )
 			{
-				foreach ( KeyValuePair<MonoBehaviour, EventCallback> pair in callbacks )
+				// A copy, so a callback may register or unregister receivers of this event.
+				foreach ( KeyValuePair<MonoBehaviour, EventCallback> pair in new List<KeyValuePair<MonoBehaviour, EventCallback>>( callbacks ) )
 				{
 					// A destroyed receiver compares equal to null in Unity; it is logged and stays
 					// registered.
@@ -199,7 +200,9 @@ namespace SyreVik.Framework
 			{
 				Message message = mMessageQueue.Dequeue();
 				
-				foreach ( KeyValuePair<MonoBehaviour,EventCallback> pair in message.Callbacks )
+				// A copy taken at delivery, so a callback may register or unregister receivers of this
+				// event.
+				foreach ( KeyValuePair<MonoBehaviour,EventCallback> pair in new List<KeyValuePair<MonoBehaviour,EventCallback>>( message.Callbacks ) )
 				{
 					if ( pair.Key == null )
 					{

@@ -11,6 +11,10 @@ namespace SyreVik.UUI
         public float TotalSecond;
         public float MinStepValue;
         private float stepValue;
+        /// <summary>
+        /// The part of a step below 1 that CurrentValue has not shown yet, kept for the next frame.
+        /// </summary>
+        private float stepRemainder;
         private bool increaseMode = false;
         private System.Action callback;
 
@@ -54,9 +58,10 @@ namespace SyreVik.UUI
         }
         private bool ProcessIncrease()
         {
-            // The cast truncates, so a rising positive value only advances when stepValue *
-            // deltaTime reaches at least 1 in a frame.
-            CurrentValue = (int)Mathf.MoveTowards(CurrentValue, Value, stepValue * Time.deltaTime);
+            // The cast truncates; the cut-off part carries over, so steps below 1 a frame add up.
+            float next = Mathf.MoveTowards(CurrentValue + stepRemainder, Value, stepValue * Time.deltaTime);
+            CurrentValue = (int)next;
+            stepRemainder = next - CurrentValue;
             NumberText.text = CurrentValue.ToString();
             return CurrentValue == Value;
         }

@@ -111,14 +111,14 @@ namespace SyreVik.UUI
         public string ButtonBackSound;
         /// <summary>
         /// A recycled box may still hold the previous caller's callbacks and custom button labels,
-        /// so these are cleared and localized defaults restored. _onCloseCallback is not cleared
-        /// and persists across reuses until replaced.
+        /// so these are cleared and localized defaults restored.
         /// </summary>
         private void Reset()
         {
             _messageCallback = null;
             _confirmCallback = null;
             _inputCallback = null;
+            _onCloseCallback = null;
             if (ConfirmButton != null)
             {
                 Text gt = ConfirmButton.GetComponentInChildren<Text>();
