@@ -115,6 +115,7 @@ public class BoardManager : GameFramework
 
         // Unlocks input only after a half-second delay, so a touch during scene start is not taken
         // as a swipe.
+        mBoardLock = true;
         Resume();
     }
 

@@ -24,6 +24,10 @@ public class RadioButtonControllerScript : MonoBehaviour
                 ToggleCanvasEnabledButtonScript enableTarget = enableTargetGameObject.GetComponent<ToggleCanvasEnabledButtonScript>();
                 toggle(enableTarget);
             }
+            else
+            {
+                toggle(defaultTarget);
+            }
         }
         else
         {
