@@ -17,10 +17,11 @@ public class SetCanvasBounds : MonoBehaviour
 
     Rect GetSafeArea()
     {
-        float x = Screen.safeArea.x;
-        float y = Screen.safeArea.y;
-        float w = Screen.safeArea.width;
-        float h = Screen.safeArea.height;
+        Rect safeArea = Screen.safeArea;
+        float x = safeArea.x;
+        float y = safeArea.y;
+        float w = safeArea.width;
+        float h = safeArea.height;
 
         Rect r = new Rect(x, y, w, h);
         return r;
