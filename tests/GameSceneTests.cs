@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The start and the game scene's jobs, driven with the player's own input.
+    /// The start and the game scene's features, driven with the player's own input.
     /// </summary>
     public class GameSceneTests
     {

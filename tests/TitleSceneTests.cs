@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The title screen's jobs (language, ranking, tutorial, credits, rating, ad removal, restore,
+    /// The title screen's features (language, ranking, tutorial, credits, rating, ad removal, restore,
     /// reminder, test button), tapped as the player taps them, and the rules under them.
     /// </summary>
     public class TitleSceneTests

@@ -14,9 +14,9 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 23 to 29: the framework's services from their real entries, then their rules.
+    /// The framework's services from their real entries, then their rules.
     /// </summary>
-    public class FrameworkJobTests
+    public class FrameworkTests
     {
         public class Probe : MonoBehaviour { }
 
@@ -62,35 +62,35 @@ namespace Tests
             Assert.Same(probe, GameManager.GetFramework<ProbeFramework>());
             Assert.Same(probe, GameManager.Instance.AddFramework<ProbeFramework>());
 
-            var m = GameManager.Instance;
+            var manager = GameManager.Instance;
             var got = new List<object>();
             Probe receiver = Play.Make<Probe>(), gone = Play.Make<Probe>();
-            m.RegisterEvent("E", receiver, got.Add);
-            m.SendMessage("E", 1);
+            manager.RegisterEvent("E", receiver, got.Add);
+            manager.SendMessage("E", 1);
             Assert.Empty(got);
             EngineHost.Step();
-            m.SendMessageImmediately("E", 2);
+            manager.SendMessageImmediately("E", 2);
             Assert.Equal(new object[] { 1, 2 }, got);
-            m.UnRegisterEvent("E", receiver);
-            m.RegisterEvent("E", gone, got.Add);
+            manager.UnRegisterEvent("E", receiver);
+            manager.RegisterEvent("E", gone, got.Add);
             Object.Destroy(gone.gameObject);
             EngineHost.Step();
-            m.SendMessage("E", 3);
+            manager.SendMessage("E", 3);
             EngineHost.Step();
             Assert.Equal(2, got.Count);
             Assert.True(Play.Logged("Send event failed E: event receiver may have already been destroyed."));
             Probe opener = Play.Make<Probe>(), joiner = Play.Make<Probe>();
-            m.RegisterEvent("G", opener, _ => m.RegisterEvent("G", joiner, got.Add));
-            m.RegisterEvent("G", receiver, got.Add);
-            m.SendMessageImmediately("G", 4);
-            m.UnRegisterEvent("G", joiner);
-            m.SendMessage("G", 5);
+            manager.RegisterEvent("G", opener, _ => manager.RegisterEvent("G", joiner, got.Add));
+            manager.RegisterEvent("G", receiver, got.Add);
+            manager.SendMessageImmediately("G", 4);
+            manager.UnRegisterEvent("G", joiner);
+            manager.SendMessage("G", 5);
             EngineHost.Step();
             Assert.Equal(new object[] { 1, 2, 4, 5 }, got);
             var second = new GameObject("Second");
             second.AddComponent<GameManager>();
             EngineHost.Step();
-            Assert.True(second == null && m == GameManager.Instance);
+            Assert.True(second == null && manager == GameManager.Instance);
         }
 
         [Fact]

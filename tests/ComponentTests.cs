@@ -17,9 +17,9 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 30 to 32 and 36: widgets, animation helpers, tilt and scrolling, small pieces.
+    /// Widgets, animation helpers, tilt and scrolling, small pieces.
     /// </summary>
-    public class ComponentJobTests
+    public class ComponentTests
     {
         public class Solo : Analytics.MonoSingleton<Solo> { }
 
