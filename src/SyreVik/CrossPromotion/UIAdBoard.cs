@@ -20,8 +20,8 @@ namespace SyreVik.CrossPromotion
         }
         
         private const string AD_LAYER_NAME = "CrossAd";
-        private const float AD_WIDTH = 6.4f;
-        private const float AD_HEIGHT = 1.5f;
+        internal const float AD_WIDTH = 6.4f;
+        internal const float AD_HEIGHT = 1.5f;
         
         private static UIAdBoard _instance;
 
@@ -38,7 +38,7 @@ namespace SyreVik.CrossPromotion
                     // layer must exist in the project settings.
                     obj.layer = LayerMask.NameToLayer( AD_LAYER_NAME );
                     _instance = obj.AddComponent<UIAdBoard>();
-                    _instance.AlignTopCenter();
+                    _instance.RecordOriginPosition();
                     
                     GameObject camObj = new GameObject( "CrossAdCamera" );
                     Camera adCam = camObj.AddComponent<Camera>();
@@ -101,7 +101,7 @@ namespace SyreVik.CrossPromotion
         {
             if ( _closeButton == null )
             {
-                GameObject go = ( GameObject ) Instantiate ( Resources.Load ( "UIPrefabs/AdCloseButton" ) ) as GameObject;
+                GameObject go = ( GameObject ) Instantiate ( Resources.Load ( "UIPrefabs/AdCloseButton" ) );
                 go.transform.parent=(this.transform);
                 go.transform.localPosition = ( Vector3.zero );
                 _closeButton = go.GetComponent<AdCloseButton>();
@@ -163,11 +163,10 @@ namespace SyreVik.CrossPromotion
         /// The position at creation is recorded as the resting "shown" position that slides start
         /// from or end at.
         /// </summary>
-        private void AlignTopCenter()
+        private void RecordOriginPosition()
         {
 
-            Vector3 pos = gameObject.transform.localPosition;
-            _originPos = pos;
+            _originPos = gameObject.transform.localPosition;
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace SyreVik.CrossPromotion
             GameObject go = new GameObject("AdItem_" + data.BundleName);
             AdItem item = go.AddComponent<AdItem>();
             item.Data = data;
-            go.AddComponent<BoxCollider2D>().size = new Vector2(6.4f, 1.5f);
+            go.AddComponent<BoxCollider2D>().size = new Vector2(UIAdBoard.AD_WIDTH, UIAdBoard.AD_HEIGHT);
             UIAdBoard.Show(item);
         }
 

@@ -70,8 +70,7 @@ namespace SyreVik.Framework
 
 		private void OnUIShowTransition( object data )
 		{
-			ShowTransitionData d = (ShowTransitionData)data;
-			OnShowTransition( d );
+			OnShowTransition( (ShowTransitionData)data );
 		}
 
 		protected virtual void OnGoToNextScene( string nextScene )

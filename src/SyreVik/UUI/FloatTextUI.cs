@@ -30,20 +30,20 @@ namespace SyreVik.UUI
         {
             // Each call clones DefaultText, so several pop-ups can run at once while the template
             // itself stays unchanged.
-            Text Node = GameObject.Instantiate<Text>(DefaultText);
+            Text clone = GameObject.Instantiate<Text>(DefaultText);
 
-            FloatTextControl ftc = Node.gameObject.AddComponent<FloatTextControl>();
+            FloatTextControl ftc = clone.gameObject.AddComponent<FloatTextControl>();
             ftc.OnFinishedCB = inFinishedCB;
             // Each pop-up gets its own FloatTextParam built from Param instead of sharing this
             // component's instance.
             ftc.Param      = new FloatTextParam( Param);
             // The clone is placed beside this object, at the template's local position.
-            Node.transform.SetParent(this.transform.parent);
-            Node.transform.localPosition = DefaultText.transform.localPosition;
-            Node.transform.localScale = new Vector3(1,1,1);
-            Node.text = inText;
-            Node.color = inColor;
-            Node.gameObject.SetActive(true);
+            clone.transform.SetParent(this.transform.parent);
+            clone.transform.localPosition = DefaultText.transform.localPosition;
+            clone.transform.localScale = new Vector3(1,1,1);
+            clone.text = inText;
+            clone.color = inColor;
+            clone.gameObject.SetActive(true);
         }
         #endregion
     }

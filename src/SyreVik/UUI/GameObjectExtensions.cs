@@ -55,19 +55,19 @@ namespace SyreVik.UUI
                         continue;
                     }
                     
-                    T newChildGameObject = GameObject.Instantiate<T>(inChildRes);
+                    T newChild = GameObject.Instantiate<T>(inChildRes);
                     // A failed clone is skipped, so the list can hold fewer than inCount entries.
-                    if (newChildGameObject == null)
+                    if (newChild == null)
                     {
                         Debug.LogWarning("Instantiate " + typeof(T).Name + " failed.");
                         continue;
                     }
-                    childList.Add(newChildGameObject);
-                    newChildGameObject.gameObject.SetActive(true);
+                    childList.Add(newChild);
+                    newChild.gameObject.SetActive(true);
                     // worldPositionStays false keeps the prefab's local layout under the new
                     // parent.
-                    newChildGameObject.transform.SetParent(inGameObject.transform, false);
-                    newChildGameObject.transform.SetAsLastSibling();
+                    newChild.transform.SetParent(inGameObject.transform, false);
+                    newChild.transform.SetAsLastSibling();
                 }
             }
             return childList;

@@ -121,10 +121,10 @@ namespace SyreVik.UUI
             _onCloseCallback = null;
             if (ConfirmButton != null)
             {
-                Text gt = ConfirmButton.GetComponentInChildren<Text>();
-                if (gt != null)
+                Text confirmLabel = ConfirmButton.GetComponentInChildren<Text>();
+                if (confirmLabel != null)
                 {
-                    gt.text = WelviraLocalization.Localize("BUTTON_OK");
+                    confirmLabel.text = WelviraLocalization.Localize("BUTTON_OK");
                 }
                 ConfirmButton.SetActive(false);
             }
@@ -136,10 +136,10 @@ namespace SyreVik.UUI
 
             if (CancelButton != null)
             {
-                Text ct = CancelButton.GetComponentInChildren<Text>();
-                if (ct != null)
+                Text cancelLabel = CancelButton.GetComponentInChildren<Text>();
+                if (cancelLabel != null)
                 {
-                    ct.text = WelviraLocalization.Localize("BUTTON_CANCEL");
+                    cancelLabel.text = WelviraLocalization.Localize("BUTTON_CANCEL");
                 }
                 CancelButton.SetActive(false);
             }
@@ -241,18 +241,18 @@ namespace SyreVik.UUI
             // included, replaces it.
             if (inConfirmText != "")
             {
-                Text bllConfirm = ConfirmButton.GetComponentInChildren<Text>();
-                if (bllConfirm != null)
+                Text confirmLabel = ConfirmButton.GetComponentInChildren<Text>();
+                if (confirmLabel != null)
                 {
-                    bllConfirm.text = inConfirmText;
+                    confirmLabel.text = inConfirmText;
                 }
             }
             if (inCancelText != "")
             {
-                Text bllConfirm = CancelButton.GetComponentInChildren<Text>();
-                if (bllConfirm != null)
+                Text cancelLabel = CancelButton.GetComponentInChildren<Text>();
+                if (cancelLabel != null)
                 {
-                    bllConfirm.text = inCancelText;
+                    cancelLabel.text = inCancelText;
                 }
             }
             transform.SetAsLastSibling();
@@ -311,7 +311,7 @@ namespace SyreVik.UUI
 			if(MessageBoxPanelAnimator!=null)
 			{
 				MessageBoxPanelAnimator.Play("Close");
-				yield return SyreVik.Util.AnimatorHelper.WaitAnimationEnd(MessageBoxPanelAnimator);      
+				yield return AnimatorHelper.WaitAnimationEnd(MessageBoxPanelAnimator);      
 				OnPanelClosed();
 				Cache.Recycle (this);
 

@@ -108,7 +108,7 @@ namespace SyreVik.UUI
             }
             // Ratio capped at 1 so the bar never exceeds full width; e.g. 30 of 40 on a 200-wide
             // bar gives 150.
-            float newWidth = Mathf.Min(1.0f,(float) _value / (float) _maxValue ) * _defaultWidth;
+            float newWidth = Mathf.Min(1.0f,(float) _value / _maxValue ) * _defaultWidth;
             
             Mask.rectTransform.SetWidth(newWidth);
             // ProgressText must be assigned on this path.

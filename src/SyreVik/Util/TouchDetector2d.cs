@@ -19,8 +19,8 @@ namespace SyreVik.Util
                 var mousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                 // A zero-direction cast only hits a collider under the point, and only one hit
                 // comes back, so an overlapping collider can hide this one.
-                var message = Physics2D.Raycast(TargetCamera.ScreenToWorldPoint(mousePos), Vector2.zero);
-                if (message && message.collider == gameObject.GetComponent<Collider2D>()) {
+                var hit = Physics2D.Raycast(TargetCamera.ScreenToWorldPoint(mousePos), Vector2.zero);
+                if (hit && hit.collider == gameObject.GetComponent<Collider2D>()) {
                     DoSendMessage(SendMessageOnMouseDownMethodName);
                 }
             }

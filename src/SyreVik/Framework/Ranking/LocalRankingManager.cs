@@ -22,7 +22,7 @@ namespace SyreVik.Framework.Ranking
 			
 			// After sorting, index 9 is the lowest record or an empty slot. A new score overwrites
 			// that slot when it ties or beats it.
-			RankData minRecord = GetAllRecords( gameType , gameId )[9];
+			RankData minRecord = GetAllRecords( gameType , gameId )[RANKING_MAX_RECORD - 1];
 
 			if ( minRecord.ScoreValue < 0 || score >= minRecord.ScoreValue )
 			{
@@ -73,11 +73,11 @@ namespace SyreVik.Framework.Ranking
 				// from the top.
 				for ( int i = RANKING_MAX_RECORD - 1 ; i >= count ; i-- )
 				{
-					RankData position = new RankData();
-					position.Slot = i;
-					position.Date = "";
-					position.ScoreValue = -1;
-					records.Add( position );
+					RankData emptyRecord = new RankData();
+					emptyRecord.Slot = i;
+					emptyRecord.Date = "";
+					emptyRecord.ScoreValue = -1;
+					records.Add( emptyRecord );
 				}
 			}
 			return records;
