@@ -75,7 +75,7 @@ public class BackgroundController : MonoBehaviour
 	void Update () 
     {
 		// 根據"畫面偏移量"和"背景速率"來取的背景偏移
-		float offsetP = ((float)Offset * (float)Rate) % _spriteWidth;
+		float offsetP = (Offset * Rate) % _spriteWidth;
         // C# % keeps the sign of Offset * Rate. Adding one tile width puts the shift in [0,
         // width), so negative scrolling wraps the same way.
         if (offsetP < 0)

@@ -45,8 +45,8 @@ public class DynamicTextArea : MonoBehaviour {
             // Rows start from the prefab's world position, not this object's. Each row drops by
             // the prefab's rendered height times FontHeight, so height 0.5 and FontHeight 1.3 put
             // row 2 1.3 units below row 0.
-            Vector3 localPosition = Dynamic3DTextPrefabe.transform.position;
-            localPosition.y -= i * Dynamic3DTextPrefabe.TextMesh.GetComponent<Renderer>().bounds.size.y * FontHeight;
+            Vector3 piecePosition = Dynamic3DTextPrefabe.transform.position;
+            piecePosition.y -= i * Dynamic3DTextPrefabe.TextMesh.GetComponent<Renderer>().bounds.size.y * FontHeight;
 
             // Tag bodies become their own pieces and are skipped. Each other non-blank piece is
             // trimmed and placed right after the previous one, by its rendered width.
@@ -64,10 +64,10 @@ public class DynamicTextArea : MonoBehaviour {
 
                 Dynamic3DText dyObj = Instantiate(Dynamic3DTextPrefabe);
                 dyObj.transform.parent = transform;
-                dyObj.transform.position = localPosition;
+                dyObj.transform.position = piecePosition;
                 dyObj.Text = columns[j].Trim();
                 m_Dynamic3DTextList.Add(dyObj);
-                localPosition.x += dyObj.TextMesh.GetComponent<Renderer>().bounds.size.x;
+                piecePosition.x += dyObj.TextMesh.GetComponent<Renderer>().bounds.size.x;
 
                 Color setCorlor;
                 if (GetFontColor(j, columns, out setCorlor)) {

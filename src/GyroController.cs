@@ -78,23 +78,23 @@ public class GyroController : MonoBehaviour
             return;
 
         Quaternion quaternion = ConvertRotation(Input.gyro.attitude);
-        float yFactor = quaternion.eulerAngles.y;
-        if (yFactor == 180)
+        float yaw = quaternion.eulerAngles.y;
+        if (yaw == 180)
             return;
 
         float destFactor = 0f;
         // This branch covers 90 to 270, so the following else-if only receives values above 270.
-        if (yFactor > 90f && yFactor < 270f)
+        if (yaw > 90f && yaw < 270f)
         {
-            destFactor = Mathf.Lerp(0f, 1f, yFactor / 360f);
+            destFactor = Mathf.Lerp(0f, 1f, yaw / 360f);
         }
-        else if (yFactor > 180f)
+        else if (yaw > 180f)
         {
-            destFactor = Mathf.Lerp(1f, 0.5f, (yFactor - 180f) / 180f);
+            destFactor = Mathf.Lerp(1f, 0.5f, (yaw - 180f) / 180f);
         }
         else
         {
-            destFactor = Mathf.Lerp(0.5f, 0f, yFactor / 180f);
+            destFactor = Mathf.Lerp(0.5f, 0f, yaw / 180f);
         }
 
         foreach (GyroControllable g in Objects)

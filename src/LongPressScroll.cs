@@ -12,10 +12,10 @@ public class LongPressScroll : ScrollRect
     protected override void Start ()
     {
 		base.Start ();
-        var straightAllButtons = GetComponentsInChildren<LongPressButton>();
-        foreach (var sr in straightAllButtons)
+        var buttons = GetComponentsInChildren<LongPressButton>();
+        foreach (var button in buttons)
         {
-			sr.scroll = this;
+			button.scroll = this;
         }
     }
 		

@@ -26,16 +26,16 @@ public class NewBlockListLoader
     {
         if (sNewBlockTable == null) {
             sNewBlockTable = new Dictionary<int,NewBlockData>();
-            var contexts = FileReader.GetDataFromFile("NewBlockList");
-            foreach (List<string> context in contexts) {
+            var rows = FileReader.GetDataFromFile("NewBlockList");
+            foreach (List<string> row in rows) {
                 NewBlockData newData = new NewBlockData();
-                newData.Key = int.Parse(context[1]);
+                newData.Key = int.Parse(row[1]);
                 // Reading stops at the first empty cell, so a row's columns must be contiguous.
-                for (int i = 2; context.Count > i && context[i].Length > 0; i++) {
+                for (int i = 2; row.Count > i && row[i].Length > 0; i++) {
                     // The nth weight column gets value 2^(n+1); e.g. column 2 gives 2, column 3
                     // gives 4.
                     newData.Values.Add(Mathf.RoundToInt(Mathf.Pow(2, newData.Values.Count+1)));
-                    int weight = int.Parse(context[i]);
+                    int weight = int.Parse(row[i]);
                     newData.TotalWeight += weight;
                     newData.Weights.Add(newData.TotalWeight);
                 }

@@ -48,8 +48,8 @@ public class RequestRatePanel : BaseUiPanel
         // Always overrides the iOS name, so the Android name is what appears.
         appName = WelviraLocalization.Localize("APP_NAME_ANDROID");
 
-        string localizedAppName = string.Format(WelviraLocalization.Localize("RATE_DESC"), appName);
-        UICommon.SetLabel(DescLabel, localizedAppName);
+        string description = string.Format(WelviraLocalization.Localize("RATE_DESC"), appName);
+        UICommon.SetLabel(DescLabel, description);
     }
 
     private void OpenAppUrl()

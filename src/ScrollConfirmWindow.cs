@@ -46,10 +46,10 @@ public class ScrollConfirmWindow : MonoBehaviour
     /// </summary>
     private static ScrollConfirmWindow CreateForm(string inTitle, string inMessage)
     {
-        GameObject prefab = GameObject.Instantiate(Resources.Load(PanelName)) as GameObject;
-        prefab.SetActive(true);
+        GameObject windowObject = GameObject.Instantiate(Resources.Load(PanelName)) as GameObject;
+        windowObject.SetActive(true);
 
-        ScrollConfirmWindow window = prefab.GetComponent<ScrollConfirmWindow>();
+        ScrollConfirmWindow window = windowObject.GetComponent<ScrollConfirmWindow>();
         window.TitleText.Text = inTitle;
         window.DynamicTextArea.Text = inMessage;
 

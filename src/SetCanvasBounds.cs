@@ -23,8 +23,7 @@ public class SetCanvasBounds : MonoBehaviour
         float w = safeArea.width;
         float h = safeArea.height;
 
-        Rect r = new Rect(x, y, w, h);
-        return r;
+        return new Rect(x, y, w, h);
     }
 
     // Use this for initialization

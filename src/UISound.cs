@@ -22,23 +22,23 @@ public class UISound
     public static void Button() {
         // The audio player is looked up through GameManager on every call; none of these methods
         // keeps a reference.
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
         ap.PlayAudio((int)EChannel.UI, SoundButton);
     }
 
     public static void ButtonBack() {
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
         ap.PlayAudio((int)EChannel.UI, SoundButtonBack);
     }
 
     //音樂請自行取名，並放在CommonList中
     public static void Play(string soundName) {
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
         ap.PlayAudio((int)EChannel.Common, soundName);
     }
 
     public static void Play(int channel, string soundName) {
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
         ap.PlayAudio(channel, soundName);
     }
 
@@ -47,28 +47,28 @@ public class UISound
     #region 背景音
     
     public static string CurrentBGM() {
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
         return ap.PlayingMusicClipName;
     }
 
     public static void StopBGM() {
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
         ap.StopMusic();
     }
 
     public static void StartBGM(string musicName, bool inLoop = true) {
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
         ap.PlayMusic(musicName, inLoop);
     }
 
     public static void SetMusicVolume(float inVolume) {
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
         ap.SetMusicVolume(inVolume);
     }
 
     public static void FadeOutBGM(float inDuration, Action inCallback) {
 
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
 
         // After the fade, the player is stopped and then inCallback runs; a null callback is
         // allowed.
@@ -82,7 +82,7 @@ public class UISound
 
     public static void FadeInBGM(string inName) {
 
-        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>() as AudioPlayer;
+        AudioPlayer ap = GameManager.GetFramework<AudioPlayer>();
 
         // Fades out whatever is playing over 0.2 seconds, stops it, then starts inName looping.
         ap.FadeOutMusic(() => {

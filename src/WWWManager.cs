@@ -64,7 +64,7 @@ public class ExtraServerSettings {
 
     private static bool GetIsSettingOn() {
         int ret = PlayerPrefs.GetInt(EXTRA_SETTING_IS_ON, 0);
-        _isOn = (ret <= 0) ? false : true;
+        _isOn = ret > 0;
         return _isOn;
     }
 

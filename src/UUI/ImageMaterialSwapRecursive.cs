@@ -20,7 +20,7 @@ namespace UUI
             set
             {
                 _active = value;
-                if (_active == true)
+                if (_active)
                 {
                     SwapOn();
                 }

@@ -16,8 +16,7 @@ namespace UnityEngine.UI.Extensions.ColorPicker
 			double max = System.Math.Max(System.Math.Max(r, g), b);
 			double delta = max - min;
 			double saturation;
-			var maxValue = max;
-			if (maxValue == 0)
+			if (max == 0)
 			{
 				saturation = 0;
 			}
