@@ -23,8 +23,7 @@ public class BoardManager : GameFramework
     public const int HEIGHT = 4;
 
     /// <summary>
-    /// The first tile value that triggers a celebration panel; the merge check uses a literal 512
-    /// with the same meaning.
+    /// The first tile value that triggers a celebration panel.
     /// </summary>
     public const int LOWER_BINGO_NUMBER = 512;
 
@@ -165,21 +164,21 @@ public class BoardManager : GameFramework
             return null;
         }
 
-        int num = UnityEngine.Random.Range (0, availableSlots.Count);
-        Slot slot = availableSlots [num];
+        int slotIndex = UnityEngine.Random.Range (0, availableSlots.Count);
+        Slot slot = availableSlots [slotIndex];
         slot.PlayNewBlockEffect ();
 
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(mBlockTemplate);
-        gameObject.SetActive (true);
-        gameObject.transform.SetParent (this._board);
-        Block component = gameObject.GetComponent<Block> ();
-        component.transform.localPosition = slot.Pos;
+        GameObject blockObject = Instantiate (mBlockTemplate);
+        blockObject.SetActive (true);
+        blockObject.transform.SetParent (this._board);
+        Block block = blockObject.GetComponent<Block> ();
+        block.transform.localPosition = slot.Pos;
         // The value comes from the spawn table row for the current best tile, so the best tile
         // must be a key in that table.
-        component.Value = NewBlockListLoader.GetNewBlockValue (mMaxValue);
-        slot.Block = component;
-        mBlocks.Add (component);
-        return  component;
+        block.Value = NewBlockListLoader.GetNewBlockValue (mMaxValue);
+        slot.Block = block;
+        mBlocks.Add (block);
+        return  block;
     }
 
     /// <summary>
@@ -218,7 +217,7 @@ public class BoardManager : GameFramework
             // The rewarded-video offer appears only once per game and only when a video is ready;
             // otherwise the result shows at once.
             if (!this._isContinue && Meow2048.Plugins.PlatformPlugins.IsReawrdedVideoReady()) {
-                CanvasControl.Instance.ShowPanel<ContinuePanel>("Prefabs/UI/Game/ContinuePanel");
+                CanvasControl.Instance.ShowPanel<ContinuePanel>(ContinuePanel.Name);
             } else {
                 ShowResult();
             }
@@ -243,7 +242,7 @@ public class BoardManager : GameFramework
 
     private void ShowResult()
     {
-        CanvasControl.Instance.ShowPanel<ResultPanel> ("Prefabs/UI/Game/ResultPanel");
+        CanvasControl.Instance.ShowPanel<ResultPanel> (ResultPanel.Name);
         GameManager.Instance.SendMessage (GameEvent.END_GAME);
     }
 
@@ -275,7 +274,7 @@ public class BoardManager : GameFramework
     {
         for (int i = 0; i < mBlocks.Count; i++) {
             Block block = mBlocks [i];
-            UnityEngine.Debug.Log (string.Format("[{0},{1}] value:{2}", block.Slot.X, block.Slot.Y, block.Value));
+            Debug.Log (string.Format("[{0},{1}] value:{2}", block.Slot.X, block.Slot.Y, block.Value));
         }
     }
 
@@ -406,11 +405,10 @@ public class BoardManager : GameFramework
                         slot.Block = null;
                         nextSlot.Block.Upgrade ();
                         this.mMaxValue = Mathf.Max (this.mMaxValue, nextSlot.Block.Value);
-                        // 512 here matches LOWER_BINGO_NUMBER; with both at 512, reaching 512 then
-                        // 1024 shows two panels.
-                        if (this.mMaxValue >= 512 && this.mMaxValue > this.mBingoValue) {
+                        // Reaching 512 then 1024 shows two panels.
+                        if (this.mMaxValue >= LOWER_BINGO_NUMBER && this.mMaxValue > this.mBingoValue) {
                             this.mBingoValue = this.mMaxValue;
-                            CanvasControl.Instance.ShowPanel<BingoPanel> ("Prefabs/UI/Game/BingoPanel");
+                            CanvasControl.Instance.ShowPanel<BingoPanel> (BingoPanel.Name);
                         }
                         mMoved = true;
                         mHasUpgrade = true;
@@ -491,7 +489,7 @@ public class BoardManager : GameFramework
         TouchDetector.TouchInfo status = mTouchDetector.TouchTest (out touchPos, out touchObj);
 
         // The touch lock lets one swipe make only one move until the finger is released.
-        if (mTouchLock == false && status.CurrentPos != Vector3.zero && Vector3.Distance (status.StartPos, status.CurrentPos) > MOVE_DISTANCE_CHECK) {
+        if (!mTouchLock && status.CurrentPos != Vector3.zero && Vector3.Distance (status.StartPos, status.CurrentPos) > MOVE_DISTANCE_CHECK) {
             mTouchLock = true;
 
             Vector3 moveVector = status.CurrentPos - status.StartPos;

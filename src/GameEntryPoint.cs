@@ -29,7 +29,7 @@ public class GameEntryPoint : BaseEntryPoint
 
     void Start()
     {
-        CanvasControl.Instance.ShowPanel<GameHudPanel>("Prefabs/UI/Game/GameHudPanel");
+        CanvasControl.Instance.ShowPanel<GameHudPanel>(GameHudPanel.Name);
         GameManager.Instance.RegisterEvent(GameEvent.ANDROID_BACK_BUTTON_PRESSED, this, OnBack);
     }
 
@@ -62,11 +62,11 @@ public class GameEntryPoint : BaseEntryPoint
     private void OnBack(object data)
     {
         if (CanvasControl.Instance.IsPanelShow<ResultPanel>()) {
-            CanvasControl.Instance.GetPanel<ResultPanel>("Prefabs/UI/Game/ResultPanel", false).OnRestartClicked ();
+            CanvasControl.Instance.GetPanel<ResultPanel>(ResultPanel.Name, false).OnRestartClicked ();
         } else if (CanvasControl.Instance.IsPanelShow<PausePanel>()) {
-            CanvasControl.Instance.GetPanel<PausePanel>("Prefabs/UI/Game/PausePanel", false).OnResumeClicked ();
+            CanvasControl.Instance.GetPanel<PausePanel>(PausePanel.Name, false).OnResumeClicked ();
         } else {
-            CanvasControl.Instance.ShowPanel<PausePanel>("Prefabs/UI/Game/PausePanel");
+            CanvasControl.Instance.ShowPanel<PausePanel>(PausePanel.Name);
         }
     }
 

@@ -18,12 +18,12 @@ public class GameHudPanel : BaseUiPanel
         UICommon.SetLabel(ScoreLabel, "0");
         UICommon.SetLabel(BestScoreLabel, "0");
 
-        GameManager.Instance.RegisterEvent("SCORE_UPDATE", this, OnScoreUpdate);
+        GameManager.Instance.RegisterEvent(GameEvent.SCORE_UPDATE, this, OnScoreUpdate);
     }
 
     void OnDestroy()
     {
-        GameManager.Instance.UnRegisterEvent("SCORE_UPDATE", this);
+        GameManager.Instance.UnRegisterEvent(GameEvent.SCORE_UPDATE, this);
     }
 
     private void OnScoreUpdate(object data)

@@ -80,7 +80,7 @@ public class ScoreManager : GameFramework
 
         mIsBreakRecord = false;
 
-        GameManager.Instance.SendMessage("SCORE_UPDATE", mResult);
+        GameManager.Instance.SendMessage(GameEvent.SCORE_UPDATE, mResult);
     }
 
     private void EndRound(object data)
@@ -105,7 +105,7 @@ public class ScoreManager : GameFramework
             mResult.IsScoreNewRecord = true;
         }
 
-        GameManager.Instance.SendMessage("SCORE_UPDATE", mResult);
+        GameManager.Instance.SendMessage(GameEvent.SCORE_UPDATE, mResult);
     }
 
     private void OnEnemyDefeat(object data)

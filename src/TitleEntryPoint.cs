@@ -16,7 +16,7 @@ public class TitleEntryPoint : BaseEntryPoint
         FlurryHelper.Init();
         Meow2048.Plugins.PlatformPlugins.Init();
         InitLocalNotification();
-        CanvasControl.Instance.ShowPanel<TitlePanel> ("Prefabs/UI/Title/TitlePanel");
+        CanvasControl.Instance.ShowPanel<TitlePanel> (TitlePanel.Name);
 		AudioPlayer lAudioPlayer = GameManager.GetFramework<AudioPlayer>();
 		if(lAudioPlayer.PlayingMusicClipName != null && !lAudioPlayer.PlayingMusicClipName.Equals("title_bgm"))
 		{
