@@ -1,11 +1,12 @@
-// Stand-in for the UI library's page-snapping horizontal scroll view. Nothing is drawn: it keeps
-// which of its child pages is shown, turns the page on a horizontal drag of the pointer (the host's
-// swipes) and tells of it through onPageChanged, which a prefab wires like a button's onClick.
+// Stand-in for Unity UI Extensions' page-snapping horizontal scroll view (HorizontalScrollSnap).
+// Nothing is drawn: it keeps which of its child pages is shown, turns the page on a horizontal drag
+// of the pointer (the host's swipes) and tells of it through onPageChanged, which a prefab wires
+// like a button's onClick.
 using System;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
-namespace UnityEngine.UI
+namespace UnityEngine.UI.Extensions
 {
     /// <summary>
     /// A horizontal scroll that snaps to one of its child pages: while it is shown, a drag to the

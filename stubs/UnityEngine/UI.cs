@@ -144,10 +144,7 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem)
         {
-            currentInputModule = eventSystem;
         }
-
-        internal EventSystem currentInputModule { get; }
     }
 
     public class PointerEventData : BaseEventData
